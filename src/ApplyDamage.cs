@@ -1,0 +1,60 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ApplyDamage : MonoBehaviour {
+	
+	public StatusManager statusManager;
+	public SwitchCrashSound switchCrashSound;
+	
+	public float timer;
+    /// <summary>
+    /// Starts as true, so no damage is taken before the first interval has passed after load.
+    /// </summary>
+    public bool timerOn = true;
+	public int delay = 3;
+	
+	public virtual void OnTriggerEnter(Collider collider)
+	{
+		var isAlive = true;
+		var delayDamage = 0.5f;
+		
+		NoCollidable noCollidable = null;
+		
+		noCollidable = collider.GetComponent(typeof(NoCollidable)) as NoCollidable;
+		
+		// Colliders carrying NoCollidable never cause damage.
+		if (statusManager.isAlive == isAlive && timerOn == false && noCollidable == null)
+		{
+			
+			statusManager.ApplyDamage(10);
+			StartCoroutine(switchCrashSound.PlaySoundCrash());
+			delay = (int)delayDamage;
+			timerOn = true;
+			
+		}
+	}
+	
+	public virtual void FixedUpdate () {
+		Timer();
+	}
+	
+	public virtual void Timer()
+	{
+		// Controls the timer system
+        if (timerOn){
+			timer += 1 * Time.deltaTime;
+			
+			// The cooldown ends once timer passes delay (in seconds). The timer then resets to 0
+			// for the next hit.
+			if (timer>delay){
+                timerOn = false;
+                timer = 0;
+		}
+		}
+	}
+
+	public virtual void Main () {
+		statusManager = GameObject.Find("LevelManager").GetComponent(typeof(StatusManager)) as StatusManager;
+		switchCrashSound = GameObject.Find("CrashSound").GetComponent(typeof(SwitchCrashSound)) as SwitchCrashSound;
+	}
+}
