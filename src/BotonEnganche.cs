@@ -167,7 +167,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 					position = trailerCoM.transform.localPosition;
 					position.z = value;
 					trailerCoM.transform.localPosition = position;
-					IACenterOfMass _IACenterOfMass = ((IACenterOfMass)(trailerCoM.GetComponent(typeof(IACenterOfMass))));
+					CenterOfMass _IACenterOfMass = ((CenterOfMass)(trailerCoM.GetComponent(typeof(CenterOfMass))));
 					_IACenterOfMass.SetCenterOfMass();
 					// Ends the loop after this pass, so the tear-off penalties apply only once.
 					unHookCrash = true;
@@ -197,7 +197,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 					position = trailerCoM.transform.localPosition;
 					position.z = value;
 					trailerCoM.transform.localPosition = position;
-					IACenterOfMass _IACenterOfMass = ((IACenterOfMass)(trailerCoM.GetComponent(typeof(IACenterOfMass))));
+					CenterOfMass _IACenterOfMass = ((CenterOfMass)(trailerCoM.GetComponent(typeof(CenterOfMass))));
 					_IACenterOfMass.SetCenterOfMass();
 					unHookCrash = true;
 					UnityEngine.MonoBehaviour.print("Unhooked");

@@ -73,7 +73,7 @@ public class MapButton : UnityEngine.MonoBehaviour
 		cameraMapBig = UnityEngine.GameObject.Find("CameraMapBig");
 		pauseManager = (PauseManager) UnityEngine.GameObject.Find("LevelManager").GetComponent(typeof(PauseManager));
 		panelsManagerInGame = (PanelsManagerInGame) UnityEngine.GameObject.Find("LevelManager").GetComponent(typeof(PanelsManagerInGame));
-		mapManager = (mc) UnityEngine.GameObject.Find("MapSystem").GetComponent("MapManager");
+		mapManager = (mc) UnityEngine.GameObject.Find("MapSystem").GetComponent("mc");
 		colliderBigMap = (UnityEngine.BoxCollider) UnityEngine.GameObject.Find("ColliderBigMap").GetComponent(typeof(UnityEngine.BoxCollider));
 	}
 }

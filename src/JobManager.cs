@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class JobManager : MonoBehaviour {
+	
+	public virtual void Main () {
+	}
+}
