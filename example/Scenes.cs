@@ -126,7 +126,8 @@ public static class Scenes
 		Child(trailerSet, "TrailerReglamentaryR", typeof(MeshRenderer));
 		All(typeof(MeshRenderer), "CabinLights", "LittleLights", "FrontLightsHalo", "LongLightsHalo", "LucesTablero",
 			"TestigoFuelPeterbilt", "Testigos", "StereoLights");
-		All(typeof(UISprite), "ButtonLongLightBeam", "ButtonLowLights", "Encendido", "HealthMark", "AxleLiftButton");
+		All(typeof(UISprite), "ButtonLongLightBeam", "ButtonLowLights", "Encendido", "HealthMark");
+		Add("AxleLiftButton", typeof(UISprite), typeof(BoxCollider));
 		All(typeof(TweenAlpha), "BalizaButton", "GiroRightButton", "GiroLeftButton");
 		All(null, "AgujaRealTach", "AgujaRealSpeed", "AgujaRealFuel", "AgujaFuelContainer", "CabinObjects", "Lights", "ParabrisasCrash");
 		All(typeof(AudioSource), "BalizaOnSound", "BalizaOffSound", "soundTypewriter", "SurtidorSound", "RegisterCash", "GlassSound",

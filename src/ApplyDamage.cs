@@ -11,7 +11,7 @@ public class ApplyDamage : MonoBehaviour {
     /// Starts as true, so no damage is taken before the first interval has passed after load.
     /// </summary>
     public bool timerOn = true;
-	public int delay = 3;
+	public float delay = 3;
 	
 	public virtual void OnTriggerEnter(Collider collider)
 	{
@@ -28,7 +28,7 @@ public class ApplyDamage : MonoBehaviour {
 			
 			statusManager.ApplyDamage(10);
 			StartCoroutine(switchCrashSound.PlaySoundCrash());
-			delay = (int)delayDamage;
+			delay = delayDamage;
 			timerOn = true;
 			
 		}
