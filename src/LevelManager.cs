@@ -47,18 +47,18 @@ public class LevelManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Shows only the objective zone number travel: on a chassis job the cargo zone until the truck
-	/// is loaded, then the parking zone; on a trailer job the parking zone once the trailer is hooked.
+	/// Shows the objective zones number travel of the job: on a chassis job the cargo zone until the
+	/// truck is loaded and the parking zone; on a trailer job the parking zone once the trailer is
+	/// hooked. mc points the map at the zone that fits.
 	/// </summary>
 	public virtual void SetMission () {
 		bool chassis = statusManager.onlyChasisJob;
-		bool loaded = chassis ? statusManager.truckLoaded : estaEnganchado;
 		
 		for (int i = 0; i < cargoZone.Length; i++)
-			cargoZone[i].SetActive(isInMission && chassis && !loaded && i == travel);
+			cargoZone[i].SetActive(isInMission && chassis && !statusManager.truckLoaded && i == travel);
 		
 		for (int i = 0; i < parkingZone.Length; i++)
-			parkingZone[i].SetActive(isInMission && loaded && i == travel);
+			parkingZone[i].SetActive(isInMission && (chassis || estaEnganchado) && i == travel);
 	}
 	
 	public virtual void Main () {
