@@ -31,6 +31,14 @@ public static class Scenes
 			Add(name, component == null ? Type.EmptyTypes : new[] { component });
 	}
 
+	/// <summary>A zone light, off until its zone switches it on.</summary>
+	static GameObject Dark(string name)
+	{
+		GameObject light = Add(name, typeof(Light));
+		light.SetActive(false);
+		return light;
+	}
+
 	static void Shown(string name)
 	{
 		GameObject.Find(name).GetComponent<TweenAlpha>().shown = true;
@@ -142,7 +150,7 @@ public static class Scenes
 		All(null, "PlayerMap", "TargetMap", "FuelMap1", "FuelMap2", "RepairMap1", "RepairMap2", "RepairMap3");
 		Add("Map", typeof(MeshRenderer));
 		Add("MapSystem", typeof(mc)).GetComponent<mc>().textures = new Texture[] { new Texture2D(1024, 1024), new Texture2D(1024, 1024), new Texture2D(1024, 1024) };
-		Add("ColliderBigMap", typeof(BoxCollider));
+		Add("ColliderBigMap", typeof(BoxCollider)).GetComponent<BoxCollider>().enabled = false;
 		Add("MapButton", typeof(MapButton));
 
 		// The HUD: toolbar, labels and the panels that PanelsManagerInGame shows and hides.
@@ -150,6 +158,7 @@ public static class Scenes
 		Add("FuelBar", typeof(UIProgressBar));
 		All(typeof(UILabel), "LabelMoney", "LabelHealth", "LabelCostNumber", "LabelFuelNumber", "LabelFuelPricexLts",
 			"LabelCruiseControl", "LabelFPS", "LabelResults");
+		GameObject.Find("LabelFPS").GetComponent<UILabel>().enabled = false;
 		Texts(Add("LabelLoadCargo", typeof(UILabel), typeof(LabelTraductorInGame)),
 			"Loading cargo", "Checking the load", "Load secured", "Unloading cargo", "...");
 		Texts(Add("LabelToll", typeof(UILabel), typeof(LabelTraductorInGame)), "axles");
@@ -206,9 +215,9 @@ public static class Scenes
 		barrier.GetComponent<BarreraControl>().velocidad = 2;
 		Child(Add("RepairZone", typeof(MeshRenderer)), "RepairTrigger", typeof(BoxCollider), typeof(RepairTrigger));
 		Add("RepairLights", typeof(BoxCollider), typeof(LightsControlMap), typeof(RepairLightsTrigger)).GetComponent<LightsControlMap>().lights =
-			new GameObject[] { Add("RepairLight1", typeof(Light)), Add("RepairLight2", typeof(Light)) };
+			new GameObject[] { Dark("RepairLight1"), Dark("RepairLight2") };
 		Add("MapLights", typeof(BoxCollider), typeof(LightsControlMap), typeof(MapLightsTrigger)).GetComponent<LightsControlMap>().lights =
-			new GameObject[] { Add("StreetLight1", typeof(Light)), Add("StreetLight2", typeof(Light)) };
+			new GameObject[] { Dark("StreetLight1"), Dark("StreetLight2") };
 		Add("Wall", typeof(BoxCollider));
 		Add("Cone", typeof(BoxCollider), typeof(NoCollidable));
 		GameObject traffic = Add("TrafficCar", typeof(Rigidbody), typeof(AddImpulse));

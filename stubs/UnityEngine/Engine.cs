@@ -48,6 +48,8 @@ namespace UnityEngine
 			Screen.height = 720;
 			SystemInfo.graphicsMemorySize = 512;
 			SystemInfo.supportsGyroscope = false;
+			Input.gyro.enabled = false;
+			Input.gyro.attitude = Quaternion.identity;
 			QualitySettings.SetQualityLevel(5);
 			PlayerPrefs.Load(Path.Combine(folder, "playerprefs.txt"));
 		}
