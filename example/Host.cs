@@ -132,7 +132,7 @@ public static class Host
 			}
 			return "unknown command: " + line + " (" + Help + ")";
 		}
-		catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is IndexOutOfRangeException)
+		catch (Exception e)
 		{
 			return "error: " + e.Message;
 		}
