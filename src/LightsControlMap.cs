@@ -6,18 +6,22 @@ public class LightsControlMap : MonoBehaviour {
 	
 	public GameObject[] lights;
 	public float delay = 0.2f;
+	private int timesOff;
 	
 	/// <summary>
-	/// Switches the zone's lights on one after another.
+	/// Switches the zone's lights on one after another, until LightsOff ends it.
 	/// </summary>
 	public virtual IEnumerator LightsOn () {
+		int timesOffBefore = timesOff;
 		foreach (GameObject zoneLight in lights) {
+			if (timesOffBefore != timesOff) yield break;
 			zoneLight.SetActive(true);
 			yield return new WaitForSeconds(delay);
 		}
 	}
 	
 	public virtual void LightsOff () {
+		timesOff++;
 		foreach (GameObject zoneLight in lights) zoneLight.SetActive(false);
 	}
 	

@@ -113,6 +113,12 @@ public class WorldTests : GameTest
 		Assert.False(second.activeSelf);
 		Wait(0.1f);
 		Assert.True(second.activeSelf);
+		Run("exit Player " + zone);
+		Run("enter Player " + zone);
+		Wait(0.06f);
+		Run("exit Player " + zone);
+		Wait(0.5f);
+		Assert.False(first.activeSelf || second.activeSelf);
 	}
 
 	[Theory]
