@@ -11,7 +11,7 @@ public static class Host
 {
 	public const string Help = "press OBJ | release OBJ | doubleclick OBJ | enter OBJ TRIGGER | exit OBJ TRIGGER | "
 		+ "call OBJ COMPONENT METHOD [ARGS] | set OBJ COMPONENT FIELD VALUE | get OBJ COMPONENT FIELD | "
-		+ "destroy OBJ [COMPONENT] | wait SECONDS | pref KEY | scene | quit";
+		+ "destroy OBJ [COMPONENT] | wait SECONDS | pref KEY | scene | device WIDTH HEIGHT MEGABYTES | tilt X Y Z | quit";
 
 	public static void Start(string dataFolder, string scene)
 	{
@@ -118,6 +118,16 @@ public static class Host
 					return w[1] + " = " + Pref(w[1]);
 				case "scene/1":
 					return "scene " + Application.loadedLevelName;
+				case "device/4":
+					Screen.width = int.Parse(w[1], CultureInfo.InvariantCulture);
+					Screen.height = int.Parse(w[2], CultureInfo.InvariantCulture);
+					SystemInfo.graphicsMemorySize = int.Parse(w[3], CultureInfo.InvariantCulture);
+					Engine.Load(Application.loadedLevelName);
+					return "scene " + Application.loadedLevelName + " started again on a " + w[1] + "x" + w[2] + " screen with " + w[3] + " MB";
+				case "tilt/4":
+					float[] angles = w.Skip(1).Select(a => float.Parse(a, CultureInfo.InvariantCulture)).ToArray();
+					Input.gyro.attitude = Quaternion.Euler(angles[0], angles[1], angles[2]);
+					return "gyro attitude " + string.Join(",", w.Skip(1));
 				case "help/1":
 					return Help;
 			}

@@ -87,7 +87,7 @@ namespace UnityEngine
 		static float Degrees(double radians)
 		{
 			double degrees = radians * 180 / Math.PI % 360;
-			return (float)(degrees < 0 ? degrees + 360 : degrees);
+			return (float)(degrees < 0 ? degrees + 360 : degrees) % 360;
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -132,6 +132,11 @@ namespace UnityEngine
 		public static bool operator !=(Color x, Color y) { return !(x == y); }
 		public override bool Equals(object o) { return o is Color && this == (Color)o; }
 		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode(); }
+
+		public override string ToString()
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+		}
 	}
 
 	public struct Color32
