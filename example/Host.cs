@@ -125,9 +125,9 @@ public static class Host
 					Engine.Load(Application.loadedLevelName);
 					return "scene " + Application.loadedLevelName + " started again on a " + w[1] + "x" + w[2] + " screen with " + w[3] + " MB";
 				case "tilt/4":
-					float[] angles = w.Skip(1).Select(a => float.Parse(a, CultureInfo.InvariantCulture)).ToArray();
-					Input.gyro.attitude = Quaternion.Euler(angles[0], angles[1], angles[2]);
-					return "gyro attitude " + string.Join(",", w.Skip(1));
+					Vector3 angles = (Vector3)Parse(string.Join(",", w.Skip(1)), typeof(Vector3));
+					Input.gyro.attitude = Quaternion.Euler(angles.x, angles.y, angles.z);
+					return "gyro attitude " + angles;
 				case "help/1":
 					return Help;
 			}
