@@ -5,7 +5,7 @@ using System.Collections;
 public class AcelerometerCam : MonoBehaviour {
 	
 public Quaternion gyroInicial;
-public Quaternion gyroInicialInverted;
+public Quaternion gyroInicialInverted = Quaternion.identity;
 	
 	/// <summary>
 	/// The gyro is enabled only where the device reports one. Update reads the attitude either way.
@@ -33,7 +33,7 @@ public Quaternion gyroInicialInverted;
 	public virtual IEnumerator DelayGyroStart()
 	{
 		// Waits 0.2 s before sampling the reference attitude. Until then the reference is the
-		// default quaternion.
+		// identity, so the camera follows the raw attitude.
 		yield return new WaitForSeconds(0.2f);
 		
 		//set gyro to 0

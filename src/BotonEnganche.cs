@@ -28,14 +28,15 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 	public bool unHookCrash;
 	public bool wasHooked;
 	public bool pressed;
+	private bool unHooking;
 	/// <summary>
-	/// Couples or uncouples only while DetectJoint reports the trailer in position; a release event
-	/// only updates pressed.
+	/// Couples or uncouples only while DetectJoint reports the trailer in position and no uncoupling
+	/// is under way; a release event only updates pressed.
 	/// </summary>
 	public virtual void OnPress (System.Object isPressed) 
 	{
 		pressed = System.Convert.ToBoolean(isPressed);
-		if (System.Convert.ToBoolean(isPressed) && detectJoint.aptoEnganchar)
+		if (System.Convert.ToBoolean(isPressed) && detectJoint.aptoEnganchar && !unHooking)
 		{
 			if ( enganchado)
 			{
@@ -93,6 +94,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual System.Collections.IEnumerator UnHook () 
 	{
+		unHooking = true;
 		StartCoroutine(trailerControl.DownLegs());
 		if ((trailerControl.legs != null))
 		{
@@ -101,6 +103,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		configurableJoint.connectedBody = null;
 		configurableJoint.breakForce = 150000F;
 		enganchado = false;
+		unHooking = false;
 		StartCoroutine(statusManager.OnlyTractorAxles());
 		brakeAssist.trailerCoeficiente = 1F;
 		levelManager.estaEnganchado = false;

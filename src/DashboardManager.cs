@@ -418,7 +418,7 @@ public class DashboardManager : MonoBehaviour
 			frontLightsHalo.renderer.material.SetColor( "_TintColor", c_haloFrontLights[0]);
 			luzBaja.color = c_haloFrontLights[0];
 		}
-		if (frontLightsHalo){
+		if (longLightsHalo){
 			c_haloLongLights[0] = PlayerPrefsX.GetColor("truck" + statusManager.currentTruck + "FrontLigFull");
 			c_haloLongLights[1] = new Color32((byte)(c_haloLongLights[0].r*0.6f),(byte)(c_haloLongLights[0].g*0.6f),(byte)(c_haloLongLights[0].b*0.6f),0);
 			longLightsHalo.renderer.material.SetColor( "_TintColor", c_haloLongLights[0]);

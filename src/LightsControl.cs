@@ -635,8 +635,8 @@ public class LightsControl : MonoBehaviour
 
     /// <summary>
     /// Trailer lights are cleared only when an object named Acoplado is active in the scene. All
-    /// user light modes are switched off, but running signal coroutines stop only at their next
-    /// flag check.
+    /// user light modes and turn signals are switched off, but running signal coroutines stop only
+    /// at their next flag check.
     /// </summary>
     public virtual void PowerCut()
     {
@@ -649,6 +649,7 @@ public class LightsControl : MonoBehaviour
         ApagarBaja();
         ApagarReglamentaria();
         ApagarBaliza();
+        ApagarGiros();
     }
 
     public virtual void Main()

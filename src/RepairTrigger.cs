@@ -45,9 +45,9 @@ public class RepairTrigger : MonoBehaviour {
 		{
 		naftaZone.enabled = true;
 		
-		// Exit reads isInMission again. If the mission state changed while the truck was inside,
-		// the other panel's branch runs.
-		if (!levelManager.isInMission)
+		// Exit follows the branch that the enter took, even if the mission state changed while the
+		// truck was inside.
+		if (statusManager.inRepairArea)
 		{
 			statusManager.inRepairArea = false;
 			

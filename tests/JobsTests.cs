@@ -53,6 +53,7 @@ public class JobsTests : GameTest
 		Wait(1);
 		Assert.True(Host.Object("TrailerLegs").transform.localPosition.y < 0.3f);
 		Assert.NotNull(Get<ConfigurableJoint>("Acoplado").connectedBody);
+		Run("press EngancheButton");
 		Wait(2.5f);
 		Assert.Null(Get<ConfigurableJoint>("Acoplado").connectedBody);
 		Assert.Equal(0, Host.Object("TrailerLegs").transform.localPosition.y);
@@ -62,6 +63,7 @@ public class JobsTests : GameTest
 		Wait(4);
 		Assert.True(Shown("PanelResults"));
 		Assert.Equal(0, PlayerPrefs.GetInt("IsInMission"));
+		Assert.Equal(200, PlayerPrefs.GetInt("points"));
 	}
 
 	[Theory]
