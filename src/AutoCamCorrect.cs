@@ -26,8 +26,8 @@ public class AutoCamCorrect : MonoBehaviour {
 
 		
 		//get and calc the screen 
-		width = (Screen.width*1.0f);
-		height = (Screen.height*1.0f);
+		width = Screen.width;
+		height = Screen.height;
 		// Width divided by height, computed in floats. For example, 1024x768 gives 1.333 and
 		// 1280x768 gives 1.667.
 		resolutionRatio = width/height;

@@ -70,7 +70,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		StartCoroutine(CheckJointStatus());
 		levelManager.estaEnganchado = true;
 		levelManager.SetMission();
-		engancheButton.color = new UnityEngine.Color32(((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
+		engancheButton.color = new UnityEngine.Color32(255, 255, 255, 255);
 		engancheButton.spriteName = "CloseHook";
 		truckSetup.GearsLow();
 		if ((meshEnganche != null))
@@ -83,7 +83,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		if (trailerControl.isBalancin)
 		{
 			UISprite liftAxleButtonSprite = ((UISprite)(liftAxleButton.GetComponentInChildren(typeof(UISprite))));
-			liftAxleButtonSprite.color = new UnityEngine.Color32(((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
+			liftAxleButtonSprite.color = new UnityEngine.Color32(255, 255, 255, 255);
 			UnityEngine.BoxCollider liftAxleBoxCollider = ((UnityEngine.BoxCollider)(liftAxleButton.GetComponent(typeof(UnityEngine.BoxCollider))));
 			liftAxleBoxCollider.enabled = true;
 		}
@@ -109,7 +109,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		levelManager.estaEnganchado = false;
 		levelManager.SetMission();
 		panelsManagerInGame.CloseParkingBar();
-		engancheButton.color = new UnityEngine.Color32(((System.Byte)(14)), ((System.Byte)(83)), ((System.Byte)(68)), ((System.Byte)(255)));
+		engancheButton.color = new UnityEngine.Color32(14, 83, 68, 255);
 		engancheButton.spriteName = "HookUnable";
 		truckSetup.GearsHi();
 		lightsControl.ApagarAcoplado();
@@ -138,7 +138,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		if (trailerControl.isBalancin)
 		{
 			UISprite liftAxleButtonSprite = ((UISprite)(liftAxleButton.GetComponentInChildren(typeof(UISprite))));
-			liftAxleButtonSprite.color = new UnityEngine.Color32(((System.Byte)(69)), ((System.Byte)(174)), ((System.Byte)(146)), ((System.Byte)(255)));
+			liftAxleButtonSprite.color = new UnityEngine.Color32(69, 174, 146, 255);
 			UnityEngine.BoxCollider liftAxleBoxCollider = ((UnityEngine.BoxCollider)(liftAxleButton.GetComponent(typeof(UnityEngine.BoxCollider))));
 			liftAxleBoxCollider.enabled = false;
 		}
@@ -156,7 +156,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 			// made in Main.
 			if (statusManager.isBitren)
 			{
-				if ((((UnityEngine.ConfigurableJoint)(UnityEngine.GameObject.Find("Bitren0").GetComponent(typeof(UnityEngine.ConfigurableJoint))))==null) )
+				if (UnityEngine.GameObject.Find("Bitren0").GetComponent(typeof(UnityEngine.ConfigurableJoint)) == null)
 				{
 					enganchado = false;
 					engancheButton.spriteName = "HookDisable";
@@ -188,7 +188,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 			}
 			else
 			{
-				if ((((UnityEngine.ConfigurableJoint)(UnityEngine.GameObject.Find("Acoplado").GetComponent(typeof(UnityEngine.ConfigurableJoint))))==null) )
+				if (UnityEngine.GameObject.Find("Acoplado").GetComponent(typeof(UnityEngine.ConfigurableJoint)) == null)
 				{
 					enganchado = false;
 					engancheButton.spriteName = "HookDisable";
@@ -252,7 +252,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		player = ((UnityEngine.Rigidbody)(UnityEngine.GameObject.Find("Player").GetComponent(typeof(UnityEngine.Rigidbody))));
 		// Uses "Acoplado" when it holds the joint; otherwise the trailer is the B-train's
 		// "Bitren0".
-		if ((((UnityEngine.ConfigurableJoint)(UnityEngine.GameObject.Find("Acoplado").GetComponent("ConfigurableJoint"))) != null) )
+		if (UnityEngine.GameObject.Find("Acoplado").GetComponent("ConfigurableJoint") != null)
 		{
 			acoplado = UnityEngine.GameObject.Find("Acoplado");
 		}
@@ -264,7 +264,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		{
 			meshEnganche = ((UnityEngine.MeshCollider)(UnityEngine.GameObject.Find("MeshEnganche").GetComponent("MeshCollider")));
 		}
-		if ((((UnityEngine.ConfigurableJoint)(UnityEngine.GameObject.Find("Acoplado").GetComponent("ConfigurableJoint"))) != null) )
+		if (UnityEngine.GameObject.Find("Acoplado").GetComponent("ConfigurableJoint") != null)
 		{
 			configurableJoint = ((UnityEngine.ConfigurableJoint)(UnityEngine.GameObject.Find("Acoplado").GetComponent("ConfigurableJoint")));
 		}

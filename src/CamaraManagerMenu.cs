@@ -20,7 +20,7 @@ public class CamaraManagerMenu : MonoBehaviour
 	public void OnPress (object isPressed)
 	{
 		this.pressed = (bool)isPressed;
-		if ((((bool)isPressed)))
+		if ((bool)isPressed)
 		{
 			StartCoroutine(Timer());
 			if (mainCamera.enabled)
@@ -56,7 +56,7 @@ public class CamaraManagerMenu : MonoBehaviour
 		bool done = false;
 		// Stops on release or once a hidden action runs. If hiddenFunction matches neither value,
 		// it keeps counting while held.
-		while (((pressed == true) && !done))
+		while (pressed == true && !done)
 		{
 			timer += Time.deltaTime;
 			// Fires after more than 5 seconds of accumulated frame time while held.

@@ -119,9 +119,9 @@ public class DashboardManager : MonoBehaviour
 			if(engineOn == true){
 				// The fuel bar value is scaled by 100 before calibration, so a bar value of 0.5
 				// gives 50 * 0.80 + 138.5 = 178.5 degrees.
-				float nafta = ((UIProgressBar) statusManager.toolbarControl.fuelBar).value*100*calibradorNafta + calibradorNafta2;
+				float nafta = statusManager.toolbarControl.fuelBar.value*100*calibradorNafta + calibradorNafta2;
 				agujaRealFuel.transform.localEulerAngles = new Vector3 (agujaRealFuel.transform.localEulerAngles.x, agujaRealFuel.transform.localEulerAngles.y, nafta);
-				calibradorNaftaEngineOff = ((UIProgressBar) statusManager.toolbarControl.fuelBar).value*100;
+				calibradorNaftaEngineOff = statusManager.toolbarControl.fuelBar.value*100;
 			} else if (!engineOn && engineArrancando){
 				float nafta = calibradorNaftaEngineOff*calibradorNafta + calibradorNafta2;
 				agujaRealFuel.transform.localEulerAngles = new Vector3 (agujaRealFuel.transform.localEulerAngles.x, agujaRealFuel.transform.localEulerAngles.y, nafta);

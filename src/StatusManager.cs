@@ -236,7 +236,7 @@ public partial class StatusManager : MonoBehaviour
 		// The fuel bar, price label and gauge are set only after a one second wait.
 		yield return new WaitForSeconds (1);
 
-		((UIProgressBar)toolbarControl.fuelBar).value = Mathf.InverseLerp(0, fuelTank, fuel);
+		toolbarControl.fuelBar.value = Mathf.InverseLerp(0, fuelTank, fuel);
 
 		labelFuelPriceXLts.text = "$" + precioLitroNafta.ToString();
 
@@ -300,7 +300,7 @@ public partial class StatusManager : MonoBehaviour
 				}
 			}
 
-			((UIProgressBar)toolbarControl.fuelBar).value = Mathf.InverseLerp(0, fuelTank, fuel);
+			toolbarControl.fuelBar.value = Mathf.InverseLerp(0, fuelTank, fuel);
 
 			yield return new WaitForFixedUpdate();
 		}
@@ -316,9 +316,9 @@ public partial class StatusManager : MonoBehaviour
 
 		while (cargando && (naftaFaltanteParaLlenar > 0)) {
 			
-			((UIProgressBar)toolbarControl.fuelBar).value = Mathf.InverseLerp(0, fuelTank, (fuel + litrosCargaNafta));
+			toolbarControl.fuelBar.value = Mathf.InverseLerp(0, fuelTank, (fuel + litrosCargaNafta));
 			// The gauge needle angle is the bar fraction times naftaMult minus naftaCal.
-			agujaFuel.transform.rotation = Quaternion.Euler (0, 0, ((UIProgressBar)toolbarControl.fuelBar).value * naftaMult - naftaCal);
+			agujaFuel.transform.rotation = Quaternion.Euler (0, 0, toolbarControl.fuelBar.value * naftaMult - naftaCal);
 			// Pumps 40 litres per second of frame time; the cost is truncated to an int, so at
 			// price 6, 10.5 litres costs 63.
 			litrosCargaNafta += 40 * Time.deltaTime; 
@@ -341,7 +341,7 @@ public partial class StatusManager : MonoBehaviour
 	}
 
 	public void  RefreshAguja (){
-		agujaFuel.transform.rotation = Quaternion.Euler (0, 0, ((UIProgressBar)toolbarControl.fuelBar).value * naftaMult - naftaCal);
+		agujaFuel.transform.rotation = Quaternion.Euler (0, 0, toolbarControl.fuelBar.value * naftaMult - naftaCal);
 	}
 
 	public IEnumerator  ConcretarCarga (){

@@ -202,7 +202,7 @@ public class mc : MonoBehaviour
     public virtual IEnumerator SetMap(int number)
     {
         yield return new WaitForSeconds(1);
-        ((Renderer) mapRenderer).material.mainTexture =  textures[number];
+        mapRenderer.material.mainTexture = textures[number];
     }
     /// <summary>
     /// GameObject.Find only returns active objects. All five markers must be active when Awake
@@ -256,7 +256,7 @@ public class mc : MonoBehaviour
         Vector3 scale;
         if (mapZoom == 2) {
             mapZoom = 3;
-            ((Behaviour) ((Behaviour) ((Component) camMap).GetComponent(typeof(Camera)))).enabled = true;
+            camMap.enabled = true;
             // Marker scales follow the camera size at about 4.5 times orthographicSize. At this
             // level 234 gives 1059.1, at level 1 110 gives 498.4, and at level 2 600 gives 2678.9.
             // The y scale stays at about 1.38 times x. Keep these ratios if a size changes, or the
@@ -309,13 +309,13 @@ public class mc : MonoBehaviour
         {
             if (mapZoom == 3) {
                 mapZoom = 4;
-                ((Behaviour) ((Behaviour) ((Component) camMap).GetComponent(typeof(Camera)))).enabled = false;
+                camMap.enabled = false;
             }
             else
             {
                 if (mapZoom == 1) {
                     mapZoom = 2;
-                    ((Behaviour) ((Behaviour) ((Component) camMap).GetComponent(typeof(Camera)))).enabled = true;
+                    camMap.enabled = true;
                     camMap.orthographicSize = 600;
                     scale = playerMap.transform.localScale;
                     scale.x = 2678.9f;
@@ -364,7 +364,7 @@ public class mc : MonoBehaviour
                 {
                     if (mapZoom == 4) {
                         mapZoom = 1;
-                        ((Behaviour) ((Behaviour) ((Component) camMap).GetComponent(typeof(Camera)))).enabled = true;
+                        camMap.enabled = true;
                         camMap.orthographicSize = 110;
                         scale = playerMap.transform.localScale;
                         scale.x = 498.4f;
