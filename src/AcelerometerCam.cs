@@ -20,11 +20,9 @@ public Quaternion gyroInicialInverted = Quaternion.identity;
 	}
 	
 	public virtual void Update () {
-		Quaternion giro = new Quaternion(); //gyro values
-			
 			// Gives the attitude relative to the one sampled at calibration, so the pose at that
 			// moment becomes zero rotation.
-			giro = gyroInicialInverted * Input.gyro.attitude;
+			Quaternion giro = gyroInicialInverted * Input.gyro.attitude; //gyro values
 			// Maps the device gyro frame into the camera's local frame. The fixed pre- and
 			// post-rotations must stay as they are to keep the axes matched.
 			this.transform.localRotation = Quaternion.Euler(180,180,0) * giro * new Quaternion(0,0,1,0) ;

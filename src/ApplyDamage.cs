@@ -15,15 +15,12 @@ public class ApplyDamage : MonoBehaviour {
 	
 	public virtual void OnTriggerEnter(Collider collider)
 	{
-		var isAlive = true;
 		var delayDamage = 0.5f;
 		
-		NoCollidable noCollidable = null;
-		
-		noCollidable = collider.GetComponent(typeof(NoCollidable)) as NoCollidable;
+		NoCollidable noCollidable = collider.GetComponent(typeof(NoCollidable)) as NoCollidable;
 		
 		// Colliders carrying NoCollidable never cause damage.
-		if (statusManager.isAlive == isAlive && timerOn == false && noCollidable == null)
+		if (statusManager.isAlive && timerOn == false && noCollidable == null)
 		{
 			
 			statusManager.ApplyDamage(10);

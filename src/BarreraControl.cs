@@ -20,9 +20,7 @@ public class BarreraControl : MonoBehaviour {
 		if (subirBarrera) SubirBarrera();
 		if (bajarBarrera) BajarBarrera();
 		
-		Vector3 valores;
-		
-		valores = barrera.localEulerAngles;
+		Vector3 valores = barrera.localEulerAngles;
 		
 		// Only X is overwritten. The existing Y and Z rotations are kept.
 		valores.x = valor;

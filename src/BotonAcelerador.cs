@@ -42,7 +42,6 @@ public class BotonAcelerador : MonoBehaviour {
 	
 	public virtual void FixedUpdate () {	
 		
-		var isOn = true;
 		var slowDownSpeed = 1;
 		var powerHandbraking = 1.5f;
 		
@@ -51,7 +50,7 @@ public class BotonAcelerador : MonoBehaviour {
 		handBrakeLerpValue = Mathf.InverseLerp(carSound.engineIdleRPM, carSound.engineMaxRPM, carSound.engineRPM);
 		
 		
-				if (dashboardManager.engineOn == isOn)
+				if (dashboardManager.engineOn)
 				{
 					//control de los botones acelerador
 					if (!joystick)

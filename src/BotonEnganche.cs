@@ -162,13 +162,10 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 					engancheButton.spriteName = "HookDisable";
 					statusManager.ApplyDamage(100);
 					lightsControl.ApagarAcoplado();
-					float value;
-					value = 1;
-					UnityEngine.Vector3 position;
 					// Moves the trailer's centre of mass to local z = 1 and reapplies it, so the
 					// loose trailer behaves differently once detached.
-					position = trailerCoM.transform.localPosition;
-					position.z = value;
+					UnityEngine.Vector3 position = trailerCoM.transform.localPosition;
+					position.z = 1;
 					trailerCoM.transform.localPosition = position;
 					CenterOfMass _IACenterOfMass = ((CenterOfMass)(trailerCoM.GetComponent(typeof(CenterOfMass))));
 					_IACenterOfMass.SetCenterOfMass();
@@ -194,11 +191,8 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 					engancheButton.spriteName = "HookDisable";
 					statusManager.ApplyDamage(100);
 					lightsControl.ApagarAcoplado();
-					float value;
-					value = 1;
-					UnityEngine.Vector3 position;
-					position = trailerCoM.transform.localPosition;
-					position.z = value;
+					UnityEngine.Vector3 position = trailerCoM.transform.localPosition;
+					position.z = 1;
 					trailerCoM.transform.localPosition = position;
 					CenterOfMass _IACenterOfMass = ((CenterOfMass)(trailerCoM.GetComponent(typeof(CenterOfMass))));
 					_IACenterOfMass.SetCenterOfMass();

@@ -7,8 +7,7 @@ public class MapLightsTrigger : UnityEngine.MonoBehaviour
 	public bool onTrigger;
 	public virtual void  OnTriggerEnter(UnityEngine.Collider collider)
 	{
-		CheckSecureProjectors secureProjectors = default(CheckSecureProjectors);
-		secureProjectors = (CheckSecureProjectors) collider.GetComponent(typeof(CheckSecureProjectors));
+		CheckSecureProjectors secureProjectors = (CheckSecureProjectors) collider.GetComponent(typeof(CheckSecureProjectors));
 		// Lights switch only while the sun's shadow is off; otherwise only onTrigger is updated
 		// below.
 		if (secureProjectors && levelManager.lightsOn >= 1 && sunManager.shadowOff)
@@ -25,8 +24,7 @@ public class MapLightsTrigger : UnityEngine.MonoBehaviour
 	
 	public virtual void  OnTriggerExit(UnityEngine.Collider collider)
 	{
-		CheckSecureProjectors secureProjectors = default(CheckSecureProjectors);
-		secureProjectors = (CheckSecureProjectors) collider.GetComponent(typeof(CheckSecureProjectors));
+		CheckSecureProjectors secureProjectors = (CheckSecureProjectors) collider.GetComponent(typeof(CheckSecureProjectors));
 		if (secureProjectors && levelManager.lightsOn >= 1 && sunManager.shadowOff)
 		{
 			DisableLight();

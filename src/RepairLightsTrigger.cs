@@ -10,9 +10,7 @@ public class RepairLightsTrigger : MonoBehaviour {
 	
 	public virtual void OnTriggerEnter(Collider collider)
 	{
-		SecureNafta secureNafta = null;
-		
-		secureNafta = collider.GetComponent(typeof(SecureNafta)) as SecureNafta;
+		SecureNafta secureNafta = collider.GetComponent(typeof(SecureNafta)) as SecureNafta;
 		
 		// Switching the lights also needs sunManager.shadowOff. The onTrigger flag below does not,
 		// so onTrigger can be true while the lights stay untouched.
@@ -23,9 +21,7 @@ public class RepairLightsTrigger : MonoBehaviour {
 	
 	public virtual void OnTriggerExit(Collider collider)
 	{
-		SecureNafta secureNafta = null;
-		
-		secureNafta = collider.GetComponent(typeof(SecureNafta)) as SecureNafta;
+		SecureNafta secureNafta = collider.GetComponent(typeof(SecureNafta)) as SecureNafta;
 		
 		if (secureNafta && levelManager.lightsOn >= 1 && sunManager.shadowOff) DisableLight();
 		

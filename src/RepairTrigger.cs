@@ -11,9 +11,7 @@ public class RepairTrigger : MonoBehaviour {
 	public virtual void OnTriggerEnter(Collider collider)
 	{
 		
-		SecureNafta secureNafta = null;
-		
-		secureNafta = collider.GetComponent(typeof(SecureNafta)) as SecureNafta;
+		SecureNafta secureNafta = collider.GetComponent(typeof(SecureNafta)) as SecureNafta;
 		
 		if (secureNafta)
 		{
@@ -35,11 +33,7 @@ public class RepairTrigger : MonoBehaviour {
 	
 	public virtual void OnTriggerExit(Collider collider)
 	{
-		var b = true;
-		
-		SecureNafta secureNafta = null;
-		
-		secureNafta = collider.GetComponent(typeof(SecureNafta)) as SecureNafta;
+		SecureNafta secureNafta = collider.GetComponent(typeof(SecureNafta)) as SecureNafta;
 		
 		if (secureNafta)
 		{
@@ -53,10 +47,10 @@ public class RepairTrigger : MonoBehaviour {
 			
 			// Closes the panel only if it is open, so an exit without a matching open does
 			// nothing.
-			if (panelsManagerInGame.panelRepairStatus == b) panelsManagerInGame.ClosePanelRepair();
+			if (panelsManagerInGame.panelRepairStatus) panelsManagerInGame.ClosePanelRepair();
 		}else{
 			
-			if (panelsManagerInGame.panelRepairInJobStatus == b) panelsManagerInGame.ClosePanelRepairInJob();
+			if (panelsManagerInGame.panelRepairInJobStatus) panelsManagerInGame.ClosePanelRepairInJob();
 		}
 			
 		}

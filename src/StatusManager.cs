@@ -275,8 +275,6 @@ public partial class StatusManager : MonoBehaviour
 
 	public IEnumerator  FuelConsume (){
 
-		var a = true;
-
 		// The loop stops as soon as the engine is off, so consumption and the fuel bar update only
 		// while it runs.
 		while (dashboardManager.engineOn) {
@@ -295,7 +293,7 @@ public partial class StatusManager : MonoBehaviour
 				// that only free ride starts the fuel timer.
 				if (fuel <= 0 && dashboardManager.engineOn && !levelManager.isInMission) {
 					OutOfGas();
-				} else if (fuel <= 0 && dashboardManager.engineOn && levelManager.isInMission == a) {
+				} else if (fuel <= 0 && dashboardManager.engineOn && levelManager.isInMission) {
 					OutOfGasInJob();
 				}
 			}
@@ -884,9 +882,7 @@ public partial class StatusManager : MonoBehaviour
 	}
 
 	public IEnumerator  Anticheat (){
-		int initMoney;
-		
-		initMoney = money;
+		int initMoney = money;
 		
 		yield return new WaitForEndOfFrame();
 		
@@ -1031,17 +1027,14 @@ public partial class StatusManager : MonoBehaviour
 
         specialOfferFuel = specialOfferFuel + 1;
 
-        var r = 0;
         // Random.Range with ints excludes the maximum, so r is 1 to 10 and r of 8 or more gives a
         // 3 in 10 chance of the large reward.
-        r = UnityEngine.Random.Range(1, 11);
+        var r = UnityEngine.Random.Range(1, 11);
 
         if (r >= 8)
         {
-            var addedFuel = 0;
-
             // Large reward of 200 to 399 litres; otherwise 20 to 79.
-            addedFuel = UnityEngine.Random.Range(200, 400);
+            var addedFuel = UnityEngine.Random.Range(200, 400);
 
             fuel = fuel + addedFuel;
 
@@ -1049,9 +1042,7 @@ public partial class StatusManager : MonoBehaviour
         }
         else
         {
-            var addedFuel = 0;
-
-            addedFuel = UnityEngine.Random.Range(20, 80);
+            var addedFuel = UnityEngine.Random.Range(20, 80);
 
             fuel = fuel + addedFuel;
 
@@ -1072,15 +1063,12 @@ public partial class StatusManager : MonoBehaviour
         // The low-time ad also raises the specialOfferFuel counter.
         specialOfferFuel = specialOfferFuel + 1;
 
-        var r = 0;
-        r = UnityEngine.Random.Range(1, 11);
+        var r = UnityEngine.Random.Range(1, 11);
 
         if (r >= 8)
         {
-            var addedTime = 0;
-
             // Large reward of 180 to 239 time units; otherwise 20 to 59.
-            addedTime = UnityEngine.Random.Range(180, 240);
+            var addedTime = UnityEngine.Random.Range(180, 240);
 
             levelManager.timePlayer = levelManager.timePlayer + addedTime;
 
@@ -1088,9 +1076,7 @@ public partial class StatusManager : MonoBehaviour
         }
         else
         {
-            var addedTime = 0;
-
-            addedTime = UnityEngine.Random.Range(20, 60);
+            var addedTime = UnityEngine.Random.Range(20, 60);
 
             levelManager.timePlayer = levelManager.timePlayer + addedTime;
 
