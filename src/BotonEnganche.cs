@@ -167,8 +167,8 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 					UnityEngine.Vector3 position = trailerCoM.transform.localPosition;
 					position.z = 1;
 					trailerCoM.transform.localPosition = position;
-					CenterOfMass _IACenterOfMass = ((CenterOfMass)(trailerCoM.GetComponent(typeof(CenterOfMass))));
-					_IACenterOfMass.SetCenterOfMass();
+					CenterOfMass centerOfMass = ((CenterOfMass)(trailerCoM.GetComponent(typeof(CenterOfMass))));
+					centerOfMass.SetCenterOfMass();
 					// Ends the loop after this pass, so the tear-off penalties apply only once.
 					unHookCrash = true;
 					UnityEngine.MonoBehaviour.print("Unhooked");
@@ -194,8 +194,8 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 					UnityEngine.Vector3 position = trailerCoM.transform.localPosition;
 					position.z = 1;
 					trailerCoM.transform.localPosition = position;
-					CenterOfMass _IACenterOfMass = ((CenterOfMass)(trailerCoM.GetComponent(typeof(CenterOfMass))));
-					_IACenterOfMass.SetCenterOfMass();
+					CenterOfMass centerOfMass = ((CenterOfMass)(trailerCoM.GetComponent(typeof(CenterOfMass))));
+					centerOfMass.SetCenterOfMass();
 					unHookCrash = true;
 					UnityEngine.MonoBehaviour.print("Unhooked");
 					panelsManagerInGame.ClosePanel("Toolbar");
