@@ -4,7 +4,7 @@ using UnityEngine;
 using System.Collections;
 
 [Serializable]
-public partial class StatusManager : MonoBehaviour
+public class StatusManager : MonoBehaviour
 {
 
 	private CarControl carControl;
