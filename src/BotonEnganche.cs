@@ -73,7 +73,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		engancheButton.color = new UnityEngine.Color32(255, 255, 255, 255);
 		engancheButton.spriteName = "CloseHook";
 		truckSetup.GearsLow();
-		if ((meshEnganche != null))
+		if (meshEnganche != null)
 		{
 			meshEnganche.isTrigger = true;
 		}
@@ -96,7 +96,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 	{
 		unHooking = true;
 		StartCoroutine(trailerControl.DownLegs());
-		if ((trailerControl.legs != null))
+		if (trailerControl.legs != null)
 		{
 			yield return new UnityEngine.WaitForSeconds(3F);
 		}
@@ -115,7 +115,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		lightsControl.ApagarAcoplado();
 		// Looked up on every uncoupling rather than cached in Main.
 		triggerParking = ((TriggerParking)(UnityEngine.GameObject.Find("TriggerPZ").GetComponent("TriggerParking")));
-		if ((meshEnganche != null))
+		if (meshEnganche != null)
 		{
 			meshEnganche.isTrigger = false;
 		}
@@ -254,7 +254,7 @@ public class BotonEnganche : UnityEngine.MonoBehaviour {
 		{
 			acoplado = UnityEngine.GameObject.Find("Bitren0");
 		}
-		if ((UnityEngine.GameObject.Find("MeshEnganche")))
+		if (UnityEngine.GameObject.Find("MeshEnganche"))
 		{
 			meshEnganche = ((UnityEngine.MeshCollider)(UnityEngine.GameObject.Find("MeshEnganche").GetComponent("MeshCollider")));
 		}

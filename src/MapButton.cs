@@ -20,7 +20,7 @@ public class MapButton : UnityEngine.MonoBehaviour
 	{
 		// Records every press and release, but only a press (true) toggles the map below.
 		pressed = Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(isPressed);
-		if ((Boo.Lang.Runtime.RuntimeServices.ToBool(isPressed)))
+		if (Boo.Lang.Runtime.RuntimeServices.ToBool(isPressed))
 		{
 			// The camera's active state decides open or close, so it must stay in step with the
 			// map being shown.
